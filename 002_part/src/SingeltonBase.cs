@@ -1,0 +1,15 @@
+/// <summary>
+/// Gives a class one shared instance, made on first use.
+/// </summary>
+public class SingeltonBase<T> where T : new() {
+
+	private static T instance;
+
+	public static T Instance {
+		get {
+			if (instance == null)
+				instance = new T ();
+			return instance;
+		}
+	}
+}
