@@ -66,14 +66,13 @@ public class HUD : MonoBehaviour {
 	void FixedUpdate(){
 		if(gameObject.name.Equals ("TimeLabel") && UserPrefs.isTimeNeedToAdd){
 			// This is a one-shot flag, cleared before the time is added. After game over, the time
-			// is added to currentLevelTime, the time-over menu is removed and the countdown
-			// restarts. In play it goes straight into timeLeft. For example, timeLeft 5 plus 10
+			// is added to currentLevelTime and the time-over menu is removed; timeStop restarts the
+			// countdown, once. In play it goes straight into timeLeft. For example, timeLeft 5 plus 10
 			// becomes 15, and the next PLAY tick shows 14.
 			UserPrefs.isTimeNeedToAdd = false;
 			if(PlayPref.gameState == PlayPref.GameStatus.GAMEOVER){
 				UserPrefs.currentLevelTime += (int)UserPrefs.timeToAddAfterThisPark;
 				Destroy(GameObject.FindGameObjectWithTag("TimeOver(Clone)"));
-				InstantiateInvokeMethod();
 			}else{
 				timeLeft = timeLeft + (int)UserPrefs.timeToAddAfterThisPark;
 			}
