@@ -51,7 +51,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in fresh)
 					if (!mb.started && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
 			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, "FixedUpdate", null);
-			foreach (var inv in invokes.FindAll(i => i.Key <= Time.time))
+			foreach (var inv in invokes.FindAll(i => i.Key <= Time.time + 0.001f))
 			{
 				invokes.Remove(inv);
 				if (!inv.Value.Key.destroyed) Call(inv.Value.Key, inv.Value.Value, null);
