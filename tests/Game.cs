@@ -28,9 +28,14 @@ static class Game {
 
 	static Dictionary<FieldInfo, object> firstValues;
 
-	/// <summary>Puts every static of the game and the stand-ins back to its first value.</summary>
+	/// <summary>A new player: empty scene and saved prefs, every static back to its first value.</summary>
 	public static void NewPlayer () {
 		Engine.Reset ();
+		NewSession ();
+	}
+
+	/// <summary>Every static of the game and the stand-ins back to its first value; saved prefs stay.</summary>
+	public static void NewSession () {
 		if (firstValues == null) {
 			firstValues = new Dictionary<FieldInfo, object> ();
 			foreach (Type t in statics)

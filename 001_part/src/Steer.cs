@@ -13,7 +13,7 @@ public class Steer : MonoBehaviour {
 	public static bool reverse;
 	// How far the wheel is turned: negative is left, positive right, never past ±maxMovementTimer.
 	public static float timer;
-	public const float maxMovementTimer = 1.2f;
+	public const float maxMovementTimer = 1;
 	// Wheel turn per dragged pixel.
 	const float dragFactor = 0.01f;
 
