@@ -20,8 +20,8 @@ namespace UnityEngine
 		public static string clickedButton;
 		public static bool quitCalled;
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>> invokes = new List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>>();
-		internal static List<KeyValuePair<MonoBehaviour, IEnumerator>> routines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
+		internal static List<(float time, MonoBehaviour behaviour, string method)> invokes = new List<(float, MonoBehaviour, string)>();
+		internal static List<(MonoBehaviour behaviour, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		/// <summary>Empties the scene, the timers, the input and the saved prefs.</summary>
@@ -31,7 +31,7 @@ namespace UnityEngine
 			invokes.Clear(); routines.Clear(); keysDown.Clear();
 			clickedButton = null; quitCalled = false; Application.loadedLevelName = null;
 			Time.time = 0; Time.deltaTime = 0.02f; Time.timeScale = 1;
-			Input.acceleration = Vector3.zero;
+			Input.acceleration = new Vector3(0, 0, 0);
 			PlayerPrefs.values.Clear();
 		}
 
@@ -50,17 +50,17 @@ namespace UnityEngine
 			while ((fresh = Behaviours(false)).Count > 0)
 				foreach (MonoBehaviour mb in fresh)
 					if (!mb.started && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
-			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, "FixedUpdate", null);
-			foreach (var inv in invokes.FindAll(i => i.Key <= Time.time + 0.001f))
+			Each("FixedUpdate");
+			foreach (var inv in invokes.FindAll(i => i.time <= Time.time + 0.001f))
 			{
 				invokes.Remove(inv);
-				if (!inv.Value.Key.destroyed) Call(inv.Value.Key, inv.Value.Value, null);
+				if (!inv.behaviour.destroyed) Call(inv.behaviour, inv.method, null);
 			}
-			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, "Update", null);
+			Each("Update");
 			foreach (var r in routines.ToArray())
-				if (r.Key.destroyed || !r.Value.MoveNext()) routines.Remove(r);
-			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, "LateUpdate", null);
-			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, "OnGUI", null);
+				if (r.behaviour.destroyed || !r.routine.MoveNext()) routines.Remove(r);
+			Each("LateUpdate");
+			Each("OnGUI");
 			keysDown.Clear();
 			clickedButton = null;
 		}
@@ -82,9 +82,15 @@ namespace UnityEngine
 			return list;
 		}
 
+		static void Each(string method)
+		{
+			foreach (MonoBehaviour mb in Behaviours(true)) if (Live(mb)) Call(mb, method, null);
+		}
+
+		// A script run earlier in the same pass may have destroyed or turned off this one.
 		static bool Live(MonoBehaviour mb)
 		{
-			return !mb.destroyed && !mb.gameObject.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+			return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 		}
 
 		internal static void Call(MonoBehaviour mb, string name, object[] args)
@@ -179,8 +185,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		internal List<Component> components = new List<Component>();
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -193,7 +197,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public bool activeInHierarchy
 		{
@@ -209,8 +212,6 @@ namespace UnityEngine
 			components.Add(c);
 			return c;
 		}
-
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type) { return components.Find(c => type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.Find(c => c.GetType().Name == type); }
@@ -282,11 +283,8 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public AudioSource audio { get { return gameObject.audio; } }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -300,13 +298,13 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Engine.invokes.Add(new KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>(Time.time + time, new KeyValuePair<MonoBehaviour, string>(this, methodName)));
+			Engine.invokes.Add((Time.time + time, this, methodName));
 		}
 
 		/// <summary>Runs the routine up to its first yield now, then resumes it once each frame.</summary>
 		public void StartCoroutine(IEnumerator routine)
 		{
-			if (routine.MoveNext()) Engine.routines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
+			if (routine.MoveNext()) Engine.routines.Add((this, routine));
 		}
 
 		public static void print(object message) { Debug.Log(message); }
@@ -409,8 +407,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }

@@ -109,7 +109,7 @@ public class DrivingTests {
 		Assert.True (Game.Opened ("Crashed"));
 		Assert.True (Game.Bus.rigidbody.isKinematic);
 		Assert.Equal (PlayPref.GameStatus.AllPauseGame, PlayPref.gameState);
-		AudioSource sound = GameObject.Find ("SoundManager").audio;
+		AudioSource sound = GameObject.Find ("SoundManager").GetComponent<AudioSource> ();
 		Assert.True (sound.isPlaying);
 		Assert.Equal ("busCrashed", sound.clip.name);
 

@@ -31,7 +31,7 @@ public class ParkingTests {
 		Assert.Equal (20, UserPrefs.totalCoins);
 		Assert.Equal (2, UserPrefs.unlockedLevels);
 		Assert.Equal (3, PlayerPrefs.GetInt ("stars0", 0));
-		Assert.Equal ("levelComplete", GameObject.Find ("SoundManager").audio.clip.name);
+		Assert.Equal ("levelComplete", GameObject.Find ("SoundManager").GetComponent<AudioSource> ().clip.name);
 		Assert.True (Game.Opened ("LevelComplete"));
 		Assert.True (Game.Bus.rigidbody.isKinematic);
 	}
@@ -128,7 +128,7 @@ public class ParkingTests {
 		Assert.Equal (2, UserPrefs.totalCoins);
 		Assert.Equal (2, PlayerPrefs.GetInt ("totalCoins", 0));
 		Assert.Equal (25, UserPrefs.timeToAddAfterThisPark);
-		Assert.Equal ("parkingComplete", GameObject.Find ("SoundManager").audio.clip.name);
+		Assert.Equal ("parkingComplete", GameObject.Find ("SoundManager").GetComponent<AudioSource> ().clip.name);
 		Assert.Equal ("ParkingCompleted", parked.tag);
 		Assert.True (parked.rigidbody.isKinematic);
 		Assert.Null (parked.GetComponent<CarControl> ());

@@ -7,25 +7,25 @@ public class SoundTests {
 	public void MusicPlaysWhileOnStopsWhenOffOutlivesSceneLoadsAndMutes () {
 		Game.Load ("MainScene");
 		GameObject music = GameObject.Find ("Music");
-		Assert.True (music.audio.isPlaying);
+		Assert.True (music.GetComponent<AudioSource> ().isPlaying);
 		UserPrefs.isMusic = false;
 		Engine.Frame ();
-		Assert.False (music.audio.isPlaying);
+		Assert.False (music.GetComponent<AudioSource> ().isPlaying);
 		UserPrefs.isMusic = true;
 		Application.LoadLevel ("MenuScreen");
 		Engine.Frame ();
 		Assert.Same (music, GameObject.Find ("Music"));
-		Assert.True (music.audio.isPlaying);
+		Assert.True (music.GetComponent<AudioSource> ().isPlaying);
 		music.GetComponent<MusicManager> ().muteMusic ();
-		Assert.True (music.audio.mute);
+		Assert.True (music.GetComponent<AudioSource> ().mute);
 		music.GetComponent<MusicManager> ().UnmuteMusic ();
-		Assert.False (music.audio.mute);
+		Assert.False (music.GetComponent<AudioSource> ().mute);
 	}
 
 	[Fact]
 	public void ReverseBeeperPlaysWhileReversingWithSoundOnAndIsMutedOtherwise () {
 		Game.Load ("bus_parking1");
-		AudioSource beeper = GameObject.Find ("ReverseSound").audio;
+		AudioSource beeper = GameObject.Find ("ReverseSound").GetComponent<AudioSource> ();
 		Game.Click ("GearBase");
 		Engine.Frame ();
 		Assert.True (beeper.isPlaying);
@@ -54,6 +54,6 @@ public class SoundTests {
 		Game.Load ("bus_parking1", () => UserPrefs.isSound = false);
 		Game.Bus.SendMessage ("OnCollisionEnter", new Collision (new GameObject ("Wall").transform));
 		Assert.True (Game.Opened ("Crashed"));
-		Assert.False (GameObject.Find ("SoundManager").audio.isPlaying);
+		Assert.False (GameObject.Find ("SoundManager").GetComponent<AudioSource> ().isPlaying);
 	}
 }
