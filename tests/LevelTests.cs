@@ -128,6 +128,10 @@ public class LevelTests {
 		Game.Click ("EyeBtn");
 		Assert.Equal ("Eye_Level_P", Game.Tagged ("eyeBtn").GetComponent<UISprite> ().spriteName);
 		Assert.Equal ("Camera_Point_Up", Game.Tagged ("TopLeftCameraBtn").GetComponent<UISprite> ().spriteName);
+
+		Game.Click ("CameraIBtn");
+		Assert.Equal ("Eye_Level_P", Game.Tagged ("eyeBtn").GetComponent<UISprite> ().spriteName);
+		Assert.Equal ("Camera_Point_Up", Game.Tagged ("BottomCameraBtn").GetComponent<UISprite> ().spriteName);
 	}
 
 	[Fact]

@@ -174,34 +174,34 @@ public class HUD : MonoBehaviour {
 	
 	void deactiveAllCameraControls(){
 		topBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		topBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		topBtn.hoverSprite = topBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		centerBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		centerBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		centerBtn.hoverSprite = centerBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		bottomBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		bottomBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		bottomBtn.hoverSprite = bottomBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		topLeftBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		topLeftBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		topLeftBtn.hoverSprite = topLeftBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		topRightBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		topRightBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		topRightBtn.hoverSprite = topRightBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		centerLeftBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		centerLeftBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		centerLeftBtn.hoverSprite = centerLeftBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		centerRightBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		centerRightBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		centerRightBtn.hoverSprite = centerRightBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		bottomLeftBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		bottomLeftBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		bottomLeftBtn.hoverSprite = bottomLeftBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		bottomRightBtn.target.spriteName = cameraSideControlImageNameDeactive;
-		bottomRightBtn.hoverSprite = cameraSideControlImageNameDeactive;
+		bottomRightBtn.hoverSprite = bottomRightBtn.normalSprite = cameraSideControlImageNameDeactive;
 		
 		eyeBtn.target.spriteName = cameraEyeControlImageNameDeactive;
-		eyeBtn.hoverSprite = cameraEyeControlImageNameDeactive;
+		eyeBtn.hoverSprite = eyeBtn.normalSprite = cameraEyeControlImageNameDeactive;
 	}
 	
 	void checkCameraControlPressed () {
@@ -275,8 +275,10 @@ public class HUD : MonoBehaviour {
 			eyeBtn.normalSprite = cameraEyeControlImageNameActive;
 			UserPrefs.isCameraControlSelected = true;
 		}else if(UserPrefs.currentCameraControl == index){
-			bottomBtn.target.spriteName = cameraSideControlImageNameActive;
-			bottomBtn.normalSprite = cameraSideControlImageNameActive;
+			// Re-marks the current choice; the buttons are in id order, from TOP = 1 to EYE = 10.
+			UIImageButton currentBtn = new UIImageButton[]{topBtn, centerBtn, bottomBtn, topLeftBtn, topRightBtn, centerLeftBtn, centerRightBtn, bottomLeftBtn, bottomRightBtn, eyeBtn}[index - 1];
+			currentBtn.target.spriteName = index == HUD.EYE ? cameraEyeControlImageNameActive : cameraSideControlImageNameActive;
+			currentBtn.normalSprite = currentBtn.target.spriteName;
 		}
 		
 		// The id is stored only after the comparisons above, which must see the previous value.

@@ -68,10 +68,10 @@ public class LevelScript : MonoBehaviour
 	else{
 		level -= UserPrefs.levelsPerEpisode;
 		if(level == 1){
-			GA.API.Design.NewEvent("Levels:EP1:"+(level));
+			GA.API.Design.NewEvent("Levels:EP2:"+(level));
 		}
 		else if(level%5 == 0){
-			GA.API.Design.NewEvent("Levels:EP1:"+(level)) ;
+			GA.API.Design.NewEvent("Levels:EP2:"+(level)) ;
 		}
 	}
 	}
