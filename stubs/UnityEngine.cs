@@ -416,22 +416,9 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
-		/// <summary>Turns a toward b as directions and blends their lengths; t is clamped to 0..1.</summary>
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp(t, 0, 1);
-			float la = a.magnitude, lb = b.magnitude;
-			if (la == 0 || lb == 0) return a + (b - a) * t;
-			Vector3 na = a * (1 / la), nb = b * (1 / lb);
-			float dot = Mathf.Clamp(Dot(na, nb), -1, 1);
-			Vector3 side = nb - na * dot;
-			if (side.sqrMagnitude < 1e-12f) return a + (b - a) * t;
-			float angle = (float)Math.Acos(dot) * t;
-			Vector3 dir = na * (float)Math.Cos(angle) + side * (1 / side.magnitude) * (float)Math.Sin(angle);
-			return dir * (la + (lb - la) * t);
-		}
+		/// <summary>Straight-line blend of a toward b; t is clamped to 0..1.</summary>
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp(t, 0, 1); }
 
 		public override string ToString()
 		{

@@ -138,4 +138,13 @@ public class DrivingTests {
 		Assert.Equal (new[] { UserPrefs.musuemLeaderBoard + ":4" }, Social.reports);
 		Assert.Equal (4, PlayerPrefs.GetInt ("episodeOneHighScore", 0));
 	}
+
+	[Fact]
+	public void FreeDrivingTipOverAlsoMakesTheParkedCountTheEpisodeHighScore () {
+		Game.Load ("bus_parking1", () => { UserPrefs.isFreeDrivingMode = true; UserPrefs.noOfParkedCars = 4; UserPrefs.episodeOneHighScore = 2; });
+		Game.Bus.transform.Rotate (90, 0, 0);
+		Engine.Frame ();
+		Assert.True (Game.Opened ("Crashed"));
+		Assert.Equal (4, PlayerPrefs.GetInt ("episodeOneHighScore", 0));
+	}
 }

@@ -461,9 +461,12 @@ using UnityEngine;
 		 {
 		  StartCoroutine(((SoundManager)soundManagerScript.GetComponent(typeof(SoundManager))).busCrashedSound());
 
+		 // As in a collision, a free-driving session ends here, so the parked count is saved first.
+		 if(UserPrefs.isFreeDrivingMode)
+		 	setFreeModeHighScore();
 		 Instantiate(Resources.Load("SubMenus/Crashed"));
 		 PlayPref.gameState = PlayPref.GameStatus.AllPauseGame;
-	     myScript = GameObject.FindGameObjectWithTag("Bus").GetComponent("CarControl") as SmoothFollow;
+	     myScript = Camera.main.gameObject.GetComponent("SmoothFollow") as SmoothFollow;
 	
 	GameObject.FindGameObjectWithTag("Bus").rigidbody.isKinematic = true;
 

@@ -29,7 +29,7 @@ public class ReverseSoundManager : MonoBehaviour {
                     this.audio.Stop();
                 }
 
-                if(!isSoundMute && UserPrefs.isSound == false){
+                if(UserPrefs.isSound == false){
                     this.audio.mute = true;
                     isSoundMute = true;
                 }

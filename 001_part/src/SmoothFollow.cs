@@ -88,6 +88,8 @@ public class SmoothFollow : MonoBehaviour
 
 	public virtual void onTriggerCarPosition()
 	{
+		// The parked bus is looked up before the new one exists, so the lookup can't return the new bus.
+		GameObject parkedBus = GameObject.FindGameObjectWithTag("Bus");
 		Instantiate (busPrefab, new Vector3 (0, 0, 0), Quaternion.Euler (0, 0, 0));
 		target = GameObject.FindGameObjectWithTag ("BusBody").transform;
 
@@ -95,9 +97,9 @@ public class SmoothFollow : MonoBehaviour
 		// moves the camera. Only the end of transition() clears this flag.
 		isCameraMoving = true;
 		CarControl button = null;
-		button = (CarControl)GameObject.FindGameObjectWithTag("Bus").GetComponent(typeof(CarControl));
+		button = (CarControl)parkedBus.GetComponent(typeof(CarControl));
 		// Making the body kinematic stops physics from moving the parked bus.
-		GameObject.FindGameObjectWithTag("Bus").rigidbody.isKinematic = true;
+		parkedBus.rigidbody.isKinematic = true;
 		StartCoroutine(transition());
 
 		Destroy (button);
@@ -115,11 +117,11 @@ public class SmoothFollow : MonoBehaviour
 		// First phase: rise 15 units straight up from the current spot.
 		Vector3 endPos = new Vector3 (startingPos.x, startingPos.y + 15, startingPos.z);
 		while(t < 1.0) {
-			// Slerp clamps t to 0..1, so overshooting 1 on the last frame lands exactly on endPos.
+			// Lerp clamps t to 0..1, so overshooting 1 on the last frame lands exactly on endPos.
 			// At timeScale 1 and 60 fps with a duration of 1, t grows by about 0.0167 per frame,
 			// so this phase takes about 60 frames.
 			t += Time.deltaTime * (Time.timeScale/transitionDuration);
-			transform.position = Vector3.Slerp (startingPos, endPos, t);
+			transform.position = Vector3.Lerp (startingPos, endPos, t);
 			yield return null;
 		}
 		
@@ -131,7 +133,7 @@ public class SmoothFollow : MonoBehaviour
 		t = 0;
 		while(t < 1.0) {
 			t += Time.deltaTime * (Time.timeScale/transitionDuration);
-			transform.position = Vector3.Slerp (startingPos, endPos, t);
+			transform.position = Vector3.Lerp (startingPos, endPos, t);
 			yield return null;
 		}
 		
@@ -143,7 +145,7 @@ public class SmoothFollow : MonoBehaviour
 		t = 0;
 		while(t<1.0) {
 			t += Time.deltaTime * (Time.timeScale/transitionDuration);
-			transform.position = Vector3.Slerp (startingPos, endPos, t);
+			transform.position = Vector3.Lerp (startingPos, endPos, t);
 			yield return null;
 		}
 		isCameraMoving = false;
