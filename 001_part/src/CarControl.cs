@@ -79,7 +79,7 @@ using UnityEngine;
 	// Use this for initialization
 	public void  Start ()
 	{
-		 soundManagerScript = GameObject.Find("SoundManager") as GameObject;
+		 soundManagerScript = GameObject.Find("SoundManager");
 
 
 		levelSpawing = Camera.main.gameObject.GetComponent("LevelSpawing") as LevelSpawing;
@@ -428,13 +428,11 @@ using UnityEngine;
 	
 		// The visual wheel yaw is copied from the collider angle. Only y is replaced, so the roll
 		// from the spin below is kept.
-		float angleSteerLeft = frontWheel1.steerAngle;
 		Vector3 anglesFL = wheelFL.localEulerAngles;
-		anglesFL.y = angleSteerLeft;
+		anglesFL.y = frontWheel1.steerAngle;
 		wheelFL.localEulerAngles = anglesFL; 
-		var angleSteerRight = frontWheel2.steerAngle;	
 		Vector3 anglesFR = wheelFR.localEulerAngles;
-		anglesFR.y = angleSteerRight;
+		anglesFR.y = frontWheel2.steerAngle;
 		wheelFR.localEulerAngles = anglesFR; 
 		
 		
@@ -487,8 +485,7 @@ using UnityEngine;
 		  // stand (80–100 or 260–280 degrees apart).
 		  float poleAngle = Mathf.Abs(collisionInfo.transform.eulerAngles.y);
 		  float carAngle = Mathf.Abs(gameObject.transform.eulerAngles.y);
-		  float angle;
-		  angle = Mathf.Abs(poleAngle - carAngle);
+		  float angle = Mathf.Abs(poleAngle - carAngle);
 
 		  if((angle > 80) && (angle < 100) || ((angle > 260 ) && (angle < 280 )))
 		  {
@@ -976,9 +973,8 @@ using UnityEngine;
 	public void lastCar()
 	{
 		Debug.Log("Last Car Physics removed method Called");	
-		CarControl carScript = null;
 		Debug.Log("ISKinemetics True");
-		carScript = GameObject.FindGameObjectWithTag("Bus").GetComponent("CarControl") as CarControl;
+		CarControl carScript = GameObject.FindGameObjectWithTag("Bus").GetComponent("CarControl") as CarControl;
 		GameObject.FindGameObjectWithTag("Bus").rigidbody.isKinematic = true;
 		
 		Destroy(carScript);

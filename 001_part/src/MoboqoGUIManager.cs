@@ -18,23 +18,23 @@ public class MoboqoGUIManager : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape)) Application.Quit();
 		// The area spans the full screen so the width and height of each button match the display;
 		// resizing the window is picked up on the next OnGUI pass.
-		GUILayout.BeginArea(new Rect((float)(0), (float)(0), (float)(Screen.width), (float)(Screen.height)));
+		GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height));
 		GUILayout.FlexibleSpace();
 		// Each button takes a fifth of the screen height, leaving two fifths for the four flexible
 		// spaces; on a 1000-pixel-high screen each button is 200 pixels.
-		if (GUILayout.Button("Initialize", GUILayout.Width(Screen.width), GUILayout.Height((Screen.height / 5))))
+		if (GUILayout.Button("Initialize", GUILayout.Width(Screen.width), GUILayout.Height(Screen.height / 5)))
 		{
 			MoboqoPlugin.initAd(MOBOQO_ID);
 		}
 
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button("Load", GUILayout.Width(Screen.width), GUILayout.Height((Screen.height / 5))))
+		if (GUILayout.Button("Load", GUILayout.Width(Screen.width), GUILayout.Height(Screen.height / 5)))
 		{
 			MoboqoPlugin.loadAd();
 		}
 
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button("Show", GUILayout.Width(Screen.width), GUILayout.Height((Screen.height / 5))))
+		if (GUILayout.Button("Show", GUILayout.Width(Screen.width), GUILayout.Height(Screen.height / 5)))
 		{
 			MoboqoPlugin.showAd();
 		}

@@ -96,8 +96,7 @@ public class SmoothFollow : MonoBehaviour
 		// Stops the follow logic in LateUpdate from overwriting the position while transition()
 		// moves the camera. Only the end of transition() clears this flag.
 		isCameraMoving = true;
-		CarControl button = null;
-		button = (CarControl)parkedBus.GetComponent(typeof(CarControl));
+		CarControl button = (CarControl)parkedBus.GetComponent(typeof(CarControl));
 		// Making the body kinematic stops physics from moving the parked bus.
 		parkedBus.rigidbody.isKinematic = true;
 		StartCoroutine(transition());
@@ -272,8 +271,7 @@ public class SmoothFollow : MonoBehaviour
 
 	public virtual void onTriggerCarPositionFreeDriving()
 	{
-		CarControl button = null;
-		button = (CarControl)GameObject.FindGameObjectWithTag("Bus").GetComponent(typeof(CarControl));
+		CarControl button = (CarControl)GameObject.FindGameObjectWithTag("Bus").GetComponent(typeof(CarControl));
 		GameObject.FindGameObjectWithTag ("Bus").rigidbody.isKinematic = true;
 		// Retagging means later lookups for "Bus" skip this parked bus.
 		GameObject.FindGameObjectWithTag ("Bus").tag = "ParkingCompleted";

@@ -5,11 +5,10 @@ public class BusLockManager : MonoBehaviour
 	
 	void Start ()
 	{
-		GameObject obj1 = gameObject;
 
 		// Only the BuyBus2 button runs the one-time service setup, so ads and tracking start only
 		// in a menu that contains it.
-		if(obj1.name.Equals("BuyBus2"))
+		if(gameObject.name.Equals("BuyBus2"))
 		{
 			Debug.Log("++++ Display Ads +++++");
 			if(!UserPrefs.unlockAllCheck && !UserPrefs.isIgnoreAds && !UserPrefs.isPlayHavenAdsShowFirstTime){
@@ -38,31 +37,31 @@ public class BusLockManager : MonoBehaviour
 		}
 		
 		// Each BuyBusN button stays visible only while busUnlockArray[N-1] is false.
-		if(obj1.name.Equals("BuyBus1"))
+		if(gameObject.name.Equals("BuyBus1"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[0]);
 		}
-		else if(obj1.name.Equals("BuyBus2"))
+		else if(gameObject.name.Equals("BuyBus2"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[1]);
 		}
-		else if(obj1.name.Equals("BuyBus3"))
+		else if(gameObject.name.Equals("BuyBus3"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[2]);
 		}
-		else if(obj1.name.Equals("BuyBus4"))
+		else if(gameObject.name.Equals("BuyBus4"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[3]);
 		}
-		else if(obj1.name.Equals("BuyBus5"))
+		else if(gameObject.name.Equals("BuyBus5"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[4]);
 		}
-		else if(obj1.name.Equals("BuyBus6"))
+		else if(gameObject.name.Equals("BuyBus6"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[5]);
 		}
-		else if(obj1.name.Equals("BuyBus7"))
+		else if(gameObject.name.Equals("BuyBus7"))
 		{
 			NGUITools.SetActive(gameObject, !UserPrefs.busUnlockArray[6]);
 		}
@@ -71,29 +70,28 @@ public class BusLockManager : MonoBehaviour
 	
 	void OnClick()
 	{
-		GameObject obj1 = gameObject;
 		
-		if(obj1.name.Equals("BuyBus2"))
+		if(gameObject.name.Equals("BuyBus2"))
 		{
 			purchase(100, 1);
 		}
-		else if(obj1.name.Equals("BuyBus3"))
+		else if(gameObject.name.Equals("BuyBus3"))
 		{
 			purchase(300, 2);
 		}
-		else if(obj1.name.Equals("BuyBus4"))
+		else if(gameObject.name.Equals("BuyBus4"))
 		{
-			purchase(500, 3);;
+			purchase(500, 3);
 		}
-		else if(obj1.name.Equals("BuyBus5"))
+		else if(gameObject.name.Equals("BuyBus5"))
 		{
 			purchase(1000, 4);
 		}
-		else if(obj1.name.Equals("BuyBus6"))
+		else if(gameObject.name.Equals("BuyBus6"))
 		{
 			purchase(1500, 5);
 		}
-		else if(obj1.name.Equals("BuyBus7"))
+		else if(gameObject.name.Equals("BuyBus7"))
 		{
 			purchase(2000, 6);
 		}

@@ -47,7 +47,7 @@ public class HUD : MonoBehaviour {
 		timeLabel = GameObject.FindGameObjectWithTag ("timeLabel").GetComponent<UILabel> ();
 		// currentLevel must be a valid index into levelsTimeArray.
 		UserPrefs.currentLevelTime = UserPrefs.levelsTimeArray[UserPrefs.currentLevel];
-		timeLabel.text = string.Empty + UserPrefs.currentLevelTime +"";
+		timeLabel.text = "" + UserPrefs.currentLevelTime;
 		// Every instance looks these buttons up by tag. If a tag is missing, GetComponent is
 		// called on null and Start throws.
 		initializeCameraControlButtons ();
@@ -95,7 +95,7 @@ public class HUD : MonoBehaviour {
 		if(PlayPref.gameState == PlayPref.GameStatus.PLAY){
 			timeLeft--;
 		}
-		timeLabel.text = string.Empty+timeLeft+"";
+		timeLabel.text = "" + timeLeft;
 		UserPrefs.currentLevelTime = timeLeft;
 		if(UserPrefs.currentLevelTime <= 0){
 			if(UserPrefs.isFreeDrivingMode){
@@ -121,7 +121,7 @@ public class HUD : MonoBehaviour {
 		}else if(PlayPref.gameState != PlayPref.GameStatus.LEVELCOMPLETE){
 			PlayPref.gameState = PlayPref.GameStatus.PLAY;
 			timeLeft = UserPrefs.currentLevelTime;
-			timeLabel.text = string.Empty + timeLeft +"";
+			timeLabel.text = "" + timeLeft;
 			Invoke ("timeCountDown", 1);
 		}
 	}

@@ -8,7 +8,7 @@ public class LevelScript : MonoBehaviour
 		// Characters 5-6 of the object name hold the 1-based level number, so "Level07" gives
 		// index 6.
 		string name = gameObject.name.Substring(5, 2);
-		int lvl = 1;
+		int lvl;
 		int.TryParse(name, out lvl);
 		lvl--;
 		if(UserPrefs.currentEpisode == 2){
@@ -33,7 +33,7 @@ public class LevelScript : MonoBehaviour
 	void OnClick() 
 	{
 		string name = gameObject.name.Substring(5, 2);
-		int lvl = 1;
+		int lvl;
 		int.TryParse(name, out lvl);
 		lvl--;
 		if(UserPrefs.currentEpisode == 2){
@@ -59,19 +59,19 @@ public class LevelScript : MonoBehaviour
 	// fifth counted from episode two.
 	level++;
 	if(level<5){
-		GA.API.Design.NewEvent("Levels:EP1:"+(level));
+		GA.API.Design.NewEvent("Levels:EP1:"+level);
 	}
 	else if(level <= UserPrefs.levelsPerEpisode && level%5 == 0)
 	{
-			GA.API.Design.NewEvent("Levels:EP1:"+(level));
+			GA.API.Design.NewEvent("Levels:EP1:"+level);
 	}
 	else{
 		level -= UserPrefs.levelsPerEpisode;
 		if(level == 1){
-			GA.API.Design.NewEvent("Levels:EP2:"+(level));
+			GA.API.Design.NewEvent("Levels:EP2:"+level);
 		}
 		else if(level%5 == 0){
-			GA.API.Design.NewEvent("Levels:EP2:"+(level)) ;
+			GA.API.Design.NewEvent("Levels:EP2:"+level);
 		}
 	}
 	}
