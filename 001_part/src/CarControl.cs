@@ -449,8 +449,8 @@ using UnityEngine;
 		
 		// eulerAngles.x lies in 0–360. The windows 80–100 and 260–280 catch the bus pitched near
 		// vertical either way, which counts as a crash.
-		float angleC = gameObject.transform.eulerAngles.x;
-	     if(((angleC > 80 ) && (angleC < 100)) || ((angleC > 260 ) && (angleC < 280 )))
+		float pitchAngle = gameObject.transform.eulerAngles.x;
+	     if(((pitchAngle > 80 ) && (pitchAngle < 100)) || ((pitchAngle > 260 ) && (pitchAngle < 280 )))
 	     {
 	     		
 		 // The pause-state check makes the crash run once. After it, every later step skips this
@@ -501,12 +501,12 @@ using UnityEngine;
 		      float distance = Vector3.Distance(collisionInfo.transform.position,gameObject.transform.position);
 		      // The distance is normalised by 3.8, so the loading bar shows 1 at the stand centre
 		      // and 0 at 3.8 units away.
-		      float abc = distance / 3.8f;
-			  UserPrefs.parkingLotLoadingValue = 1 - abc;
+		      float normalisedDistance = distance / 3.8f;
+			  UserPrefs.parkingLotLoadingValue = 1 - normalisedDistance;
 		      
 		      // Below 0.26, about 0.99 units from the centre, the bus must also be almost still to
 		      // finish parking.
-		      if(abc < 0.26f)
+		      if(normalisedDistance < 0.26f)
 			  {
 		        // Movement since the previous trigger step. Under 0.005 units counts as stopped.
 		        float realSpeed = Vector3.Distance(preCarPostion,gameObject.transform.position);
@@ -673,16 +673,16 @@ using UnityEngine;
 			// Star thresholds use integer halves of the level time. For example, a level time of
 			// 120 gives 60 and 30. A currentLevelTime above 60 earns 3 stars and 20 coins, above
 			// 30 earns 2 stars and 10 coins, and anything lower earns 1 star and 5 coins.
-			int threeStartTime = UserPrefs.levelsTimeArray[UserPrefs.currentLevel] / 2;	
-			if(threeStartTime < UserPrefs.currentLevelTime)
+			int threeStarTime = UserPrefs.levelsTimeArray[UserPrefs.currentLevel] / 2;	
+			if(threeStarTime < UserPrefs.currentLevelTime)
 			{
 			 UserPrefs.currentLevelStars = 3;
 				coins = 20;
 			}
 			else
 			{
-				int twoStartTime = threeStartTime / 2;
-				if(twoStartTime < UserPrefs.currentLevelTime)
+				int twoStarTime = threeStarTime / 2;
+				if(twoStarTime < UserPrefs.currentLevelTime)
 				{
 					coins = 10;
 					UserPrefs.currentLevelStars = 2;

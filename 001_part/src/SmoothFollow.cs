@@ -96,12 +96,12 @@ public class SmoothFollow : MonoBehaviour
 		// Stops the follow logic in LateUpdate from overwriting the position while transition()
 		// moves the camera. Only the end of transition() clears this flag.
 		isCameraMoving = true;
-		CarControl button = (CarControl)parkedBus.GetComponent(typeof(CarControl));
+		CarControl carControl = (CarControl)parkedBus.GetComponent(typeof(CarControl));
 		// Making the body kinematic stops physics from moving the parked bus.
 		parkedBus.rigidbody.isKinematic = true;
 		StartCoroutine(transition());
 
-		Destroy (button);
+		Destroy (carControl);
 		// Selects view 3. The flag makes the next Update apply it.
 		UserPrefs.currentCameraControl = 3;
 		UserPrefs.isCameraControlSelected = true;
@@ -271,13 +271,13 @@ public class SmoothFollow : MonoBehaviour
 
 	public virtual void onTriggerCarPositionFreeDriving()
 	{
-		CarControl button = (CarControl)GameObject.FindGameObjectWithTag("Bus").GetComponent(typeof(CarControl));
+		CarControl carControl = (CarControl)GameObject.FindGameObjectWithTag("Bus").GetComponent(typeof(CarControl));
 		GameObject.FindGameObjectWithTag ("Bus").rigidbody.isKinematic = true;
 		// Retagging means later lookups for "Bus" skip this parked bus.
 		GameObject.FindGameObjectWithTag ("Bus").tag = "ParkingCompleted";
 		StartCoroutine(transition());
 		
-		Destroy (button);
+		Destroy (carControl);
 
 		Instantiate (busPrefab, new Vector3 (0, 0, 0), Quaternion.Euler (0, 0, 0));
 		target = GameObject.FindGameObjectWithTag ("BusBody").transform;

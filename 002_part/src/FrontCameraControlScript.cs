@@ -35,7 +35,7 @@ public class FrontCameraControlScript : MonoBehaviour
 			if (UserPrefs.currentCameraControl != HUD.EYE){
 				setMainCamera ();
 			}else{
-				setEveViewCamera();
+				setEyeViewCamera();
 			}
 		}
 	}
@@ -64,7 +64,7 @@ public class FrontCameraControlScript : MonoBehaviour
 		}
 	}
 
-	void setEveViewCamera ()
+	void setEyeViewCamera ()
 	{	
 		// The front cameras are looked up by tag on every switch, so these tags must exist in the
 		// scene.
