@@ -1,5 +1,5 @@
 /// <summary>
-/// The state of the running game, shared by the scripts of both parts. Some scripts name one
+/// The state of the running game, shared by the game's scripts. Some scripts name one
 /// state in two ways, so those names are aliases of the same value.
 /// </summary>
 public class PlayPref {

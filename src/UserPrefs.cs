@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The player's progress and settings, shared by the scripts of both parts. Save and Load keep the
+/// The player's progress and settings, shared by the game's scripts. Save and Load keep the
 /// lasting part in PlayerPrefs; the rest lives for the session.
 /// </summary>
 public class UserPrefs {
