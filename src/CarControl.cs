@@ -267,7 +267,7 @@ using UnityEngine;
 		steer_max = (int)((Steer.maxMovementTimer / 1.2f) * Mathf.Clamp(Input.acceleration.x, -0.7f, 0.7f)*STEER_Constant);
 		
 		else
-        steer_max = 30;
+        steer_max = STEER_Constant;
         
         
         // Left input makes the limit negative. The clamps below expect a positive magnitude.
@@ -870,10 +870,10 @@ using UnityEngine;
 	public void changeControl()
 	{
 		// Factor 0 is the wheel, 1 is tilt with no on-screen steering, and 2 is left/right
-		// buttons. The camera control value 10 uses the front-view set of controls.
+		// buttons. The eye view (HUD.EYE) uses the front-view set of controls.
 		if(UserPrefs.accelerometerFactor == 0)
 		{
-			if(UserPrefs.currentCameraControl != 10)
+			if(UserPrefs.currentCameraControl != HUD.EYE)
 			{
 				GameObject.FindWithTag("Steering").renderer.enabled = true;
 			    GameObject.FindGameObjectWithTag("LeftTurnSteering").renderer.enabled = false;
@@ -891,7 +891,7 @@ using UnityEngine;
 		}
 		else if(UserPrefs.accelerometerFactor == 1)
 		{
-		   if(UserPrefs.currentCameraControl != 10)
+		   if(UserPrefs.currentCameraControl != HUD.EYE)
 			{
 				 GameObject.FindWithTag("Steering").renderer.enabled = false;
 			     GameObject.FindGameObjectWithTag("LeftTurnSteering").renderer.enabled = false;
@@ -906,7 +906,7 @@ using UnityEngine;
 		}
 	    else if(UserPrefs.accelerometerFactor == 2)
 		{
-			if(UserPrefs.currentCameraControl != 10)
+			if(UserPrefs.currentCameraControl != HUD.EYE)
 			{	
 				 GameObject.FindWithTag("Steering").renderer.enabled = false;
 			     GameObject.FindGameObjectWithTag("LeftTurnSteering").renderer.enabled = true;

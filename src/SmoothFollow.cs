@@ -31,7 +31,7 @@ public class SmoothFollow : MonoBehaviour
 	{
 		Instantiate(busPrefab,new Vector3(0,0,0), Quaternion.Euler(0,0,0));
 		target = GameObject.FindGameObjectWithTag("BusBody").transform;
-		if(UserPrefs.currentCameraControl != 10)
+		if(UserPrefs.currentCameraControl != HUD.EYE)
 			UserPrefs.mainCamera = true;
 	}
 	
@@ -102,8 +102,8 @@ public class SmoothFollow : MonoBehaviour
 		StartCoroutine(transition());
 
 		Destroy (carControl);
-		// Selects view 3. The flag makes the next Update apply it.
-		UserPrefs.currentCameraControl = 3;
+		// Selects the bottom view. The flag makes the next Update apply it.
+		UserPrefs.currentCameraControl = HUD.BOTTOM;
 		UserPrefs.isCameraControlSelected = true;
 	}
 
@@ -154,25 +154,25 @@ public class SmoothFollow : MonoBehaviour
 	public virtual void SetCameraAngle()
 	{
 		// Values outside 1 to 10 leave the view unchanged.
-		if (UserPrefs.currentCameraControl == 1)
+		if (UserPrefs.currentCameraControl == HUD.TOP)
 			setTopCameraView ();
-		else if (UserPrefs.currentCameraControl == 2)
+		else if (UserPrefs.currentCameraControl == HUD.CENTER)
 			setCenterCameraView ();
-		else if (UserPrefs.currentCameraControl == 3)
+		else if (UserPrefs.currentCameraControl == HUD.BOTTOM)
 			setBottomCameraView ();
-		else if (UserPrefs.currentCameraControl == 4)
+		else if (UserPrefs.currentCameraControl == HUD.TOP_LEFT)
 			setTopLeftCameraView ();
-		else if (UserPrefs.currentCameraControl == 5)
+		else if (UserPrefs.currentCameraControl == HUD.TOP_RIGHT)
 			setTopRightCameraView ();
-		else if (UserPrefs.currentCameraControl == 6)
+		else if (UserPrefs.currentCameraControl == HUD.CENTER_LEFT)
 			setCenterLeftCameraView ();
-		else if (UserPrefs.currentCameraControl == 7)
+		else if (UserPrefs.currentCameraControl == HUD.CENTER_RIGHT)
 			setCenterRightCameraView ();
-		else if (UserPrefs.currentCameraControl == 8)
+		else if (UserPrefs.currentCameraControl == HUD.BOTTOM_LEFT)
 			setBottomLeftCameraView ();
-		else if (UserPrefs.currentCameraControl == 9)
+		else if (UserPrefs.currentCameraControl == HUD.BOTTOM_RIGHT)
 			setBottomRightCameraView ();
-		else if (UserPrefs.currentCameraControl == 10)
+		else if (UserPrefs.currentCameraControl == HUD.EYE)
 			setEyeCameraView ();
 	}
 
@@ -258,10 +258,10 @@ public class SmoothFollow : MonoBehaviour
 	//set the camera follower distance and height for Bus
 	public virtual void SetSmoothFollowDistanceAndHeight(float h, float d)
 	{
-		// Every view starts from the default height and distance. Only view 2 overrides them.
+		// Every view starts from the default height and distance. Only the center view overrides them.
 		height = 1.38f;    
 		distance = 3.26f;  
-		if(UserPrefs.currentCameraControl == 2)
+		if(UserPrefs.currentCameraControl == HUD.CENTER)
 		{
 			height = 4;
 			distance = 0.5f;
@@ -283,7 +283,7 @@ public class SmoothFollow : MonoBehaviour
 		target = GameObject.FindGameObjectWithTag ("BusBody").transform;
 		isCameraMoving = true; 
 
-		UserPrefs.currentCameraControl = 3;
+		UserPrefs.currentCameraControl = HUD.BOTTOM;
 		UserPrefs.isCameraControlSelected = true;
 	}
 }

@@ -41,7 +41,7 @@ public class UserPrefs {
 
 	//Controls and camera: accelerometerFactor 0 is the wheel, 1 tilt, 2 the left/right buttons.
 	public static int accelerometerFactor;
-	public static int currentCameraControl = 3;
+	public static int currentCameraControl = HUD.BOTTOM;
 	public static bool isCameraControlSelected;
 	public static bool isCameraControlChanged;
 	public static bool mainCamera;
